@@ -1,0 +1,8 @@
+public class AppCfg
+{
+	public string Version;
+
+	public Settings Cfg;
+
+	public Models Mod;
+}

@@ -1,0 +1,6 @@
+public class AppMgr
+{
+	public AppCfg App;
+
+	public AppCfg Server;
+}
