@@ -284,7 +284,7 @@ namespace UnityEngine
 				return null;
 			}
 
-			return new AssetBundle { name = path, assets = new List<string>(File.ReadAllLines(path)) };
+			return new AssetBundle { assets = new List<string>(File.ReadAllLines(path)) };
 		}
 
 		public T LoadAsset<T>(string name) where T : Object
