@@ -8,7 +8,7 @@ public class CfgParser
 {
 	public static Models LoadModels()
 	{
-		string json = ES2.Load<string>(Utils.CfgPath);
+		string json = ES2.Load<string>(Utils.ModelsPath);
 		if (string.IsNullOrEmpty(json))
 		{
 			return null;
@@ -30,7 +30,7 @@ public class CfgParser
 			return;
 		}
 		
-		ES2.Save<string>(json, Utils.CfgPath);
+		ES2.Save<string>(json, Utils.ModelsPath);
 	}
     
     public static void Load()

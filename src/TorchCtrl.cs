@@ -8,7 +8,7 @@ public class TorchCtrl : MonoBehaviour {
 	public Image image;
 	// Use this for initialization
 	void Start () {
-		if (!VuforiaRuntimeUtilities.IsVuforiaEnabled() || CameraDevice.Instance == null)
+		if (VuforiaRuntimeUtilities.IsVuforiaEnabled() && CameraDevice.Instance != null)
 		{
 			CameraDevice.Instance.Init(CameraDevice.CameraDirection.CAMERA_DEFAULT);
 			CameraDevice.Instance.Start();

@@ -135,6 +135,14 @@ public static class Utils
 		}
 	}
 
+	public static string ModelsPath
+	{
+		get
+		{
+			return string.Format("{0}/cfg?tag={1}", Application.persistentDataPath, "models");
+		}
+	}
+
 	public static string CfgPathRaw
 	{
 		get 
@@ -353,6 +361,7 @@ public static class Utils
 			
 			// load the asset and add the model to the scene
 			GameObject go = GameObject.Instantiate(ab.LoadAsset<GameObject>(asname));
+			ab.Unload(false);
 			go.transform.SetParent(par);
 			go.transform.position = Vector3.zero;
 			go.transform.localScale = Vector3.one;
@@ -491,6 +500,7 @@ public static class Utils
             saved = obj.CallStatic<bool>("scanMedia", path);
             yield return new WaitForSeconds(0.5f);
         }
+        obj.Dispose();
     }
 
 	public static void OpoenURL(string url)

@@ -309,6 +309,10 @@ namespace UnityEngine
 		{
 			return (T)(object)(methodName == "scanMedia" && File.Exists((string)args[0]));
 		}
+
+		public void Dispose()
+		{
+		}
 	}
 
 	public class WaitForSeconds

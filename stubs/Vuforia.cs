@@ -10,8 +10,8 @@ namespace Vuforia
 {
 	public static class VuforiaRuntimeUtilities
 	{
-		// No Vuforia runs here; a host may set it.
-		public static bool vuforiaEnabled = false;
+		// The stand-in runs as an enabled Vuforia; a host may turn it off.
+		public static bool vuforiaEnabled = true;
 
 		public static bool IsVuforiaEnabled()
 		{

@@ -54,6 +54,8 @@ public class CfgTests
 		string models = mgr.App.Mod.ToString();
 		CfgParser.SaveModels(mgr.App.Mod);
 		Assert.Equal(models, CfgParser.LoadModels().ToString());
+		CfgParser.Load();
+		Assert.Equal("http://n/?a=1&b=2", mgr.App.Cfg.Nijie_Url);
 		CfgParser.SaveModels(new Models { List = new List<ModelItem>() });
 		Assert.Equal(models, CfgParser.LoadModels().ToString());
 	}

@@ -75,9 +75,17 @@ public class WindowTests
 		TorchCtrl torch = go.AddComponent<TorchCtrl>();
 		torch.image = go.AddComponent<Image>();
 		torch.icons = new[] { off, on };
+		CameraDevice camera = CameraDevice.Instance = new CameraDevice();
+		VuforiaRuntimeUtilities.vuforiaEnabled = false;
+		go.SendMessage("Start");
+		Assert.False(camera.IsInited || camera.IsStarted);
+		VuforiaRuntimeUtilities.vuforiaEnabled = true;
+		CameraDevice.Instance = null;
+		go.SendMessage("Start");
+		CameraDevice.Instance = camera;
 		go.SendMessage("Start");
 		Assert.Same(off, torch.image.sprite);
-		Assert.True(CameraDevice.Instance.IsInited && CameraDevice.Instance.IsStarted);
+		Assert.True(camera.IsInited && camera.IsStarted);
 		torch.Toogle();
 		Assert.True(CameraDevice.Instance.TorchOn);
 		Assert.Same(on, torch.image.sprite);
