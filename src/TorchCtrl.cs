@@ -17,7 +17,7 @@ public class TorchCtrl : MonoBehaviour {
 	}
 
 	public void Toogle(){
-		TorchUtils.Toogle ();
+		TorchUtils.Toggle ();
 		// icons[0] is the off icon and icons[1] the on icon, chosen from the state after toggling.
 		if (TorchUtils.opened) {
 			image.sprite = icons [1];

@@ -19,7 +19,7 @@ public class TorchUtils{
 		opened = false;
 	}
 
-	public static void Toogle()
+	public static void Toggle()
 	{
 		if (!opened)
 		{

@@ -503,7 +503,7 @@ public static class Utils
         obj.Dispose();
     }
 
-	public static void OpoenURL(string url)
+	public static void OpenURL(string url)
 	{
 		if (url.StartsWith("http://") || url.StartsWith("https://"))
 		{

@@ -105,15 +105,15 @@ public class ZipHelper
 
 
 			//构建成新的解析后的文件
-			string directorName = Path.Combine (targetPath, Path.GetDirectoryName (theEntry.Name));
+			string directoryName = Path.Combine (targetPath, Path.GetDirectoryName (theEntry.Name));
 
-			string fileName = Path.Combine (directorName, Path.GetFileName (theEntry.Name));
+			string fileName = Path.Combine (directoryName, Path.GetFileName (theEntry.Name));
 			if (!IsInsideFolder (targetPath, fileName)) {
 				continue;
 			}
 			//创建目录
-			if (!Directory.Exists (directorName)) {
-				Directory.CreateDirectory (directorName);
+			if (!Directory.Exists (directoryName)) {
+				Directory.CreateDirectory (directoryName);
 			}
 
 			//写文件
@@ -160,17 +160,17 @@ public class ZipHelper
 				
 				//构建成新的解析后的文件
 
-				string directorName = Path.Combine(targetPath, Path.GetDirectoryName(theEntry.Name));
+				string directoryName = Path.Combine(targetPath, Path.GetDirectoryName(theEntry.Name));
 
-				string fileName = Path.Combine(directorName, Path.GetFileName(theEntry.Name));
+				string fileName = Path.Combine(directoryName, Path.GetFileName(theEntry.Name));
 				if (!IsInsideFolder(targetPath, fileName))
 				{
 					continue;
 				}
 				//创建目录
-				if (!Directory.Exists(directorName))
+				if (!Directory.Exists(directoryName))
 				{
-					Directory.CreateDirectory(directorName);
+					Directory.CreateDirectory(directoryName);
 				}
 
 				if (File.Exists(fileName))

@@ -59,9 +59,9 @@ public class FileTests
 	[Fact]
 	public void LinksAndPathsFollowThePlatform()
 	{
-		Utils.OpoenURL("www.example.com");
+		Utils.OpenURL("www.example.com");
 		Assert.Equal("http://www.example.com", Application.openedURL);
-		Utils.OpoenURL("https://example.com/a");
+		Utils.OpenURL("https://example.com/a");
 		Assert.Equal("https://example.com/a", Application.openedURL);
 
 		ModelItem mi = ModelItem.C("model", "n", "a", "f", "android", "ios", "1", "1");
