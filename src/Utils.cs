@@ -49,7 +49,7 @@ public static class Utils
             return;
         }
 		
-		if (app != null && app.Cfg.Debug == "true")
+		if (app.Cfg.Debug == "true")
 		{
 			Debug.LogError(msg);
 		}
@@ -63,7 +63,7 @@ public static class Utils
             return;
         }
 		
-		if (app != null && app.Cfg.Debug == "true")
+		if (app.Cfg.Debug == "true")
 		{
 			Debug.Log(msg);
 		}
@@ -94,8 +94,7 @@ public static class Utils
 	{
 		get
 		{
-			string ret = "file://" + Application.streamingAssetsPath + "/art.xml";
-			return ret;
+			return "file://" + Application.streamingAssetsPath + "/art.xml";
 		}
 	}
 
@@ -368,8 +367,7 @@ public static class Utils
 
 			Utils.D(go);
 
-			string name = mdl.Name;
-			Singleton<ModMgr>.Instance.AddMod(name, go);
+			Singleton<ModMgr>.Instance.AddMod(mdl.Name, go);
 		}
 	}
 
@@ -511,8 +509,7 @@ public static class Utils
 		}
 		else 
 		{
-			string tmp = "http://" + url;
-			Application.OpenURL(tmp);
+			Application.OpenURL("http://" + url);
 		}
 	}
 }
