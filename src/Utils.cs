@@ -351,7 +351,7 @@ public static class Utils
 				asname = "rail_trunk01";
 			}
 
-			if (mdl.Type == "video")
+			if (mdl.IsVideoType)
 			{
 				continue;
 			}
