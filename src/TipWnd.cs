@@ -6,7 +6,7 @@ public class TipWnd : MonoBehaviour {
 	public Text text;
 	public void Close(){
 		Utils.Log ("Close parent wnd");
-		// Destroys the assigned parent window, not this object; skipped when unassigned.
+		// Hides the assigned parent window, not this object; skipped when unassigned.
 		if (parent != null) {
 			Utils.D(parent);
 		}
